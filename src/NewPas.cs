@@ -13,6 +13,12 @@ namespace pact
         /// </summary>
         public string pasmd5;
         public string newPas;
+        public NewPas(string mail, string pasmd5, string newPas)
+        {
+            this.mail = mail;
+            this.pasmd5 = pasmd5;
+            this.newPas = newPas;
+        }
         /// <summary>
         /// Returns an empty string when valid, otherwise the message of the first failing rule.
         /// </summary>

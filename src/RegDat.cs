@@ -8,5 +8,10 @@ namespace pact
         public string mail;
         public string Password;
         public string InviteCode;
+        public RegDat(string mail, string pas)
+        {
+            this.mail = mail;
+            Password = pas;
+        }
     }
 }

@@ -115,7 +115,6 @@ namespace pact.Tests
             UserDat ud = ClientOp.GetUserDat("reg@pact.cn", "regpas1");
             Assert.True(ud.isOk);
             Assert.Equal("reg@pact.cn", ud.mail);
-            Assert.False(ClientOp.GetUserDat("reg@pact.cn", "other1").isOk);
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace CoreNet
 
         /// <summary>
         /// POSTs msg as UTF-8 text; answers the reply's text, or null when no server answers or
-        /// it answers an error status.
+        /// it answers an error status. The two flags are not used by this stand-in.
         /// </summary>
         public S Send(S msg, bool wait, bool compress)
         {

@@ -110,23 +110,33 @@ namespace LWFileServer
 
         private string Answer(string msg)
         {
-            if (msg.StartsWith(ClientOp.注册))
-                return 注册(JsonOp.ToObj<RegDat>(msg.Substring(ClientOp.注册.Length)));
-            if (msg.StartsWith(ClientOp.用户信息))
-                return 用户信息(JsonOp.ToObj<RegDat>(msg.Substring(ClientOp.用户信息.Length)));
-            if (msg.StartsWith(ClientOp.修改密码))
-                return 修改密码(JsonOp.ToObj<NewPas>(msg.Substring(ClientOp.修改密码.Length)));
-            if (msg.StartsWith(ClientOp.手机绑定验证))
-                return 手机绑定验证(JsonOp.ToObj<Tel绑定验证>(msg.Substring(ClientOp.手机绑定验证.Length)));
-            if (msg.StartsWith(ClientOp.手机绑定完成))
-                return 手机绑定完成(JsonOp.ToObj<Tel绑定完成>(msg.Substring(ClientOp.手机绑定完成.Length)));
-            if (msg.StartsWith(ClientOp.重置密码验证))
-                return 重置密码验证(JsonOp.ToObj<Tel绑定验证>(msg.Substring(ClientOp.重置密码验证.Length)));
-            if (msg.StartsWith(ClientOp.重置密码完成))
-                return 重置密码完成(JsonOp.ToObj<Tel重置密码完成>(msg.Substring(ClientOp.重置密码完成.Length)));
-            if (msg.StartsWith(ClientOp.压缩输出请求))
-                return 压缩输出请求(JsonOp.ToObj<xlsin>(LZO.Out(msg.Substring(ClientOp.压缩输出请求.Length))));
+            string body;
+            if (Is(msg, ClientOp.注册, out body))
+                return 注册(JsonOp.ToObj<RegDat>(body));
+            if (Is(msg, ClientOp.用户信息, out body))
+                return 用户信息(JsonOp.ToObj<RegDat>(body));
+            if (Is(msg, ClientOp.修改密码, out body))
+                return 修改密码(JsonOp.ToObj<NewPas>(body));
+            if (Is(msg, ClientOp.手机绑定验证, out body))
+                return 手机绑定验证(JsonOp.ToObj<Tel绑定验证>(body));
+            if (Is(msg, ClientOp.手机绑定完成, out body))
+                return 手机绑定完成(JsonOp.ToObj<Tel绑定完成>(body));
+            if (Is(msg, ClientOp.重置密码验证, out body))
+                return 重置密码验证(JsonOp.ToObj<Tel绑定验证>(body));
+            if (Is(msg, ClientOp.重置密码完成, out body))
+                return 重置密码完成(JsonOp.ToObj<Tel重置密码完成>(body));
+            if (Is(msg, ClientOp.压缩输出请求, out body))
+                return 压缩输出请求(JsonOp.ToObj<xlsin>(LZO.Out(body)));
             throw new InvalidOperationException("未知命令");
+        }
+
+        /// <summary>
+        /// Answers whether msg starts with the command cmd, and the text after it.
+        /// </summary>
+        private static bool Is(string msg, string cmd, out string body)
+        {
+            body = msg.StartsWith(cmd) ? msg.Substring(cmd.Length) : null;
+            return body != null;
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace pact
         /// </summary>
         public string ValidateNewPassword()
         {
-            if (Z.TextisVoid(mail) && Z.TextisVoid(pasmd5) && Z.TextisVoid(newPas)) return "邮箱为空";
+            if (Z.TextisVoid(mail) || Z.TextisVoid(pasmd5) || Z.TextisVoid(newPas)) return "邮箱为空";
             if (pasmd5.Length < 6) return "之前登录的密码不特香";
             if (!Z.isEmail(mail)) return "邮箱不特香的邮箱地址";
             // Exactly six characters is accepted; only lengths below six fail.

@@ -33,6 +33,7 @@ namespace pact.Tests
         public void NewPas_rules()
         {
             Assert.Equal("邮箱为空", new NewPas("", "", "").ValidateNewPassword());
+            Assert.Equal("邮箱为空", new NewPas("a@b.cn", null, "123456").ValidateNewPassword());
             Assert.Equal("之前登录的密码不特香", new NewPas("a@b.cn", "12345", "123456").ValidateNewPassword());
             Assert.Equal("邮箱不特香的邮箱地址", new NewPas("ab.cn", "123456", "123456").ValidateNewPassword());
             Assert.Equal("新密码必须大于6位", new NewPas("a@b.cn", "123456", "12345").ValidateNewPassword());

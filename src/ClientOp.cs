@@ -19,7 +19,7 @@ namespace pact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int isLogin(out UserDat ud)
 		{
-			ud = (UserDat)ClientOp.InvokeGetUserDat(ClientOp.conf.mail, ClientOp.conf.pasmd5);
+			ud = ClientOp.GetUserDat(ClientOp.conf.mail, ClientOp.conf.pasmd5);
 			if (ud == null)
 			{
 				return -1;
@@ -38,7 +38,7 @@ namespace pact
 			{
 				return;
 			}
-			ClientOp.conf = (UserConfig)ClientOp.ReadUserConfig();
+			ClientOp.conf = UserConfig.Read();
 			ClientOp.net = new NetREQ(StringLookup.EncodedStringTable.iAGT7PZUW(34));
 			Thread thread = new Thread(new ThreadStart(ClientOp.SenTest));
 			thread.Start();
@@ -48,12 +48,12 @@ namespace pact
 		private static void SenTest()
 		{
 			RegDat regDat = new RegDat(ClientOp.conf.mail, ClientOp.conf.pasmd5);
-			S s2 = ClientOp.net.Send((S)(string)ClientOp.ConcatStrings(ClientOp.用户信息, ClientOp.ToJsonText(regDat)), false, false);
+			S s2 = ClientOp.net.Send((S)string.Concat(ClientOp.用户信息, JsonOp.ToText(regDat)), false, false);
 			if (s2 == null)
 			{
 				return;
 			}
-			UserDat user = JsonOp.ToObj<UserDat>((string)ClientOp.CastToString(s2));
+			UserDat user = JsonOp.ToObj<UserDat>((string)s2);
 			if (user == null || !user.isOk)
 			{
 				return;
@@ -68,7 +68,7 @@ namespace pact
 		{
 			RegDat regDat = new RegDat(mail, pas);
 			regDat.InviteCode = yqm;
-			return (string)(S)ClientOp.SendNetRequest(ClientOp.net, (S)(string)ClientOp.ConcatStrings(ClientOp.注册, ClientOp.ToJsonText(regDat)), true, false);
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.注册, JsonOp.ToText(regDat)), true, false);
 		}
 		///   <summary>
 		///   根据your_email取得相关用户的全部信息。.
@@ -80,7 +80,7 @@ namespace pact
 		public static UserDat GetUserDat(string mail, string pasmd5)
 		{
 			RegDat regDat = new RegDat(mail, pasmd5);
-			S s = ClientOp.net.Send((S)(string)ClientOp.ConcatStrings(ClientOp.用户信息, JsonOp.ToText(regDat)), true, false);
+			S s = ClientOp.net.Send((S)string.Concat(ClientOp.用户信息, JsonOp.ToText(regDat)), true, false);
 			if (s == null)
 			{
 				return null;
@@ -106,7 +106,7 @@ namespace pact
 		public static string UpPassWord(string mail, string pasmd5, string newPas)
 		{
 			NewPas newPas2 = new NewPas(mail, pasmd5, newPas);
-			return (string)ClientOp.CastToString(ClientOp.net.Send((S)string.Concat(ClientOp.修改密码, (string)ClientOp.ToJsonText(newPas2)), true, false));
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.修改密码, JsonOp.ToText(newPas2)), true, false);
 		}
 		///   <summary>
 		///   绑定手机号前申请.
@@ -115,7 +115,7 @@ namespace pact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Tel绑定验证(Tel绑定验证 np)
 		{
-			return (string)CastToString(net.Send((CoreSYS.S)CastToSendPayload(ConcatStrings(手机绑定验证, ToJsonText(np))), true, false));
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.手机绑定验证, JsonOp.ToText(np)), true, false);
 		}
 		///   <summary>
 		///   绑定手机号完成.
@@ -124,7 +124,7 @@ namespace pact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Tel绑定完成(Tel绑定完成 np)
 		{
-			return (string)ClientOp.net.Send((S)(string)ClientOp.ConcatStrings(ClientOp.手机绑定完成, JsonOp.ToText(np)), true, false);
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.手机绑定完成, JsonOp.ToText(np)), true, false);
 		}
 		///   <summary>
 		///   通过手机验证码找回密码-验证.
@@ -133,7 +133,7 @@ namespace pact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Tel找回密码验证(Tel绑定验证 np)
 		{
-			return (string)ClientOp.CastToString(ClientOp.net.Send((S)string.Concat(ClientOp.重置密码验证, JsonOp.ToText(np)), true, false));
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.重置密码验证, JsonOp.ToText(np)), true, false);
 		}
 		///   <summary>
 		///   通过手机验证码找回密码-成功.
@@ -142,7 +142,7 @@ namespace pact
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Tel找回密码成功(Tel重置密码完成 np)
 		{
-			return (string)(S)ClientOp.SendNetRequest(ClientOp.net, (S)string.Concat(ClientOp.重置密码完成, JsonOp.ToText(np)), true, false);
+			return (string)ClientOp.net.Send((S)string.Concat(ClientOp.重置密码完成, JsonOp.ToText(np)), true, false);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -183,9 +183,9 @@ namespace pact
 			array[5] = StringLookup.EncodedStringTable.iAGT7PZUW(178);
 			string text = string.Concat(array);
 			ClientOp.CreateDirectory(OSEnvironment.GetDir(text));
-			if (ClientOp.StringEquals(ClientOp.ZipFiles(text, new string[] { xls }), ""))
+			if ((string)ClientOp.ZipFiles(text, new string[] { xls }) == "")
 			{
-				ClientOp.SetIisEntry(ClientOp.ConcatStrings(StringLookup.EncodedStringTable.iAGT7PZUW(190), ClientOp.GetMD5HashFromFile(xls)), text);
+				ClientOp.SetIisEntry(string.Concat(StringLookup.EncodedStringTable.iAGT7PZUW(190), ClientOp.GetMD5HashFromFile(xls)), text);
 				ClientOp.DeleteFile(text);
 			}
 			return true;
@@ -260,48 +260,6 @@ namespace pact
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object InvokeGetUserDat(object b, object c)
-		{
-			return ClientOp.GetUserDat((string)b, (string)c);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ReadUserConfig()
-		{
-			return UserConfig.Read();
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ToJsonText(object b)
-		{
-			return JsonOp.ToText(b);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ConcatStrings(object b, object c)
-		{
-			return (string)b + (string)c;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object CastToString(object b)
-		{
-			return (string)((S)b);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object SendNetRequest(object b, object c, bool o, bool w)
-		{
-			return ((NetREQ)b).Send((S)c, o, w);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object CastToSendPayload(object b)
-		{
-			return (S)((string)b);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ComputeHash2(object b, object c)
 		{
 			return ((HashAlgorithm)b).ComputeHash((Stream)c);
@@ -347,12 +305,6 @@ namespace pact
 		internal static object ZipFiles(object b, object c)
 		{
 			return ZipOp.ZipFiles((string)b, (string[])c);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool StringEquals(object b, object c)
-		{
-			return (string)b == (string)c;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

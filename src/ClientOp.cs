@@ -175,18 +175,18 @@ namespace pact
 				return true;
 			}
 			string[] array = new string[6];
-			array[0] = (string)ClientOp.GetRunPathDir();
+			array[0] = OSEnvironment.RunPath_Dir();
 			array[1] = StringLookup.EncodedStringTable.iAGT7PZUW(156);
-			array[2] = ClientOp.NewGuid().ToString();
+			array[2] = Guid.NewGuid().ToString();
 			array[3] = StringLookup.EncodedStringTable.iAGT7PZUW(172);
-			array[4] = (string)ClientOp.GetDirName(xls);
+			array[4] = OSEnvironment.GetDirNameNoKZM(xls);
 			array[5] = StringLookup.EncodedStringTable.iAGT7PZUW(178);
 			string text = string.Concat(array);
-			ClientOp.CreateDirectory(OSEnvironment.GetDir(text));
-			if ((string)ClientOp.ZipFiles(text, new string[] { xls }) == "")
+			OSEnvironment.CreateDirectory(OSEnvironment.GetDir(text));
+			if (ZipOp.ZipFiles(text, new string[] { xls }) == "")
 			{
-				ClientOp.SetIisEntry(string.Concat(StringLookup.EncodedStringTable.iAGT7PZUW(190), ClientOp.GetMD5HashFromFile(xls)), text);
-				ClientOp.DeleteFile(text);
+				HttpClient.IIS(string.Concat(StringLookup.EncodedStringTable.iAGT7PZUW(190), ClientOp.GetMD5HashFromFile(xls)), text);
+				File.Delete(text);
 			}
 			return true;
 		}
@@ -275,48 +275,6 @@ namespace pact
 		internal static object GetExceptionMessage(object b)
 		{
 			return ((Exception)b).Message;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRunPathDir()
-		{
-			return OSEnvironment.RunPath_Dir();
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static Guid NewGuid()
-		{
-			return Guid.NewGuid();
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetDirName(object b)
-		{
-			return OSEnvironment.GetDirNameNoKZM((string)b);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static bool CreateDirectory(object b)
-		{
-			return OSEnvironment.CreateDirectory((string)b);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ZipFiles(object b, object c)
-		{
-			return ZipOp.ZipFiles((string)b, (string[])c);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object SetIisEntry(object b, object c)
-		{
-			return HttpClient.IIS((string)b, (string)c);
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void DeleteFile(object b)
-		{
-			File.Delete((string)b);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

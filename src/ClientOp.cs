@@ -48,12 +48,12 @@ namespace pact
 		private static void SenTest()
 		{
 			RegDat regDat = new RegDat(ClientOp.conf.mail, ClientOp.conf.pasmd5);
-			S s2 = ClientOp.net.Send((S)string.Concat(ClientOp.用户信息, JsonOp.ToText(regDat)), false, false);
-			if (s2 == null)
+			S s = ClientOp.net.Send((S)string.Concat(ClientOp.用户信息, JsonOp.ToText(regDat)), false, false);
+			if (s == null)
 			{
 				return;
 			}
-			UserDat user = JsonOp.ToObj<UserDat>((string)s2);
+			UserDat user = JsonOp.ToObj<UserDat>((string)s);
 			if (user == null || !user.isOk)
 			{
 				return;
@@ -151,8 +151,8 @@ namespace pact
 			try
 			{
 				FileStream fileStream = new FileStream(fileName, FileMode.Open);
-				MD5 mD = new MD5CryptoServiceProvider();
-				byte[] array = (byte[])ClientOp.ComputeHash2(mD, fileStream);
+				MD5 md5 = new MD5CryptoServiceProvider();
+				byte[] array = (byte[])ClientOp.ComputeHash(md5, fileStream);
 				fileStream.Close();
 				StringBuilder stringBuilder = new StringBuilder();
 				for (int i = 0; i < array.Length; i++)
@@ -204,8 +204,7 @@ namespace pact
 				return null;
 			}
 			string text2 = LZO.Out((string)s);
-			xlsout result = JsonOp.ToObj<xlsout>(text2);
-			return result;
+			return JsonOp.ToObj<xlsout>(text2);
 		}
 
 		public static UserConfig conf;
@@ -260,7 +259,7 @@ namespace pact
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object ComputeHash2(object b, object c)
+		internal static object ComputeHash(object b, object c)
 		{
 			return ((HashAlgorithm)b).ComputeHash((Stream)c);
 		}
